@@ -309,7 +309,7 @@ namespace SchoolOSPemasang
             if (pusat == "https://" || pusat == "http://") pusat = "";
             // On an update the LAN box is hidden, and its state must not be sent. In that case
             // /Lan is always 0.
-            bool lan = cekLan.Dicentang && cekLan.Visible;
+            bool lan = cekLan.Dicentang && folderTerpasang == null;
 
             Thread pekerja = new Thread(delegate() { Jalankan(folder, lan, zonaStr, pusat); });
             pekerja.IsBackground = true;

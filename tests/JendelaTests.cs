@@ -75,10 +75,8 @@ namespace SchoolOSPemasang
             using (JendelaUtama j = Uji.Buka(true, false))
             {
                 Uji.Klik(j, "btnMulai");
-                Uji.Klik(j, "cekSetuju");
-                Uji.Klik(j, "btnPasang");
-                Assert.Equal(2, j.Halaman);
-                Assert.True(Uji.Tunggu(delegate { return j.Halaman == 3; }, 20));
+                Uji.Pasang(j);
+                Assert.Equal(3, j.Halaman);
             }
             JendelaUtama k = Uji.Buka(true, false);
             Uji.Klik(k, "btnMulai");

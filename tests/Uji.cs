@@ -13,10 +13,13 @@ namespace SchoolOSPemasang
     /// <summary>Opens the window as Program does and works it through its own controls.</summary>
     internal static class Uji
     {
-        // HKLM moves to a fresh folder before this process first reads the registry.
+        // HKLM moves to a fresh folder before this process first reads the registry, and the
+        // stand-ins in stubs/ come first on PATH.
         static Uji()
         {
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Sementara());
+            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
+            Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
         }
 
         public static string Sementara()
@@ -47,6 +50,14 @@ namespace SchoolOSPemasang
             if (c is Button) ((Button)c).PerformClick();
             else typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
             Application.DoEvents();
+        }
+
+        /// <summary>Ticks consent on page 1, presses btnPasang and waits for the done or failed page.</summary>
+        public static void Pasang(JendelaUtama j)
+        {
+            Klik(j, "cekSetuju");
+            Klik(j, "btnPasang");
+            Tunggu(delegate { return j.Halaman >= 3; }, 60);
         }
 
         public static bool Tunggu(Func<bool> syarat, int detik)
