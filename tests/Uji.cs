@@ -52,19 +52,13 @@ namespace SchoolOSPemasang
             Application.DoEvents();
         }
 
-        /// <summary>Ticks consent on page 1, presses btnPasang and waits for the done or failed page.</summary>
+        /// <summary>Ticks consent on page 1, presses btnPasang and waits up to a minute for the done or failed page.</summary>
         public static void Pasang(JendelaUtama j)
         {
             Klik(j, "cekSetuju");
             Klik(j, "btnPasang");
-            Tunggu(delegate { return j.Halaman >= 3; }, 60);
-        }
-
-        public static bool Tunggu(Func<bool> syarat, int detik)
-        {
-            DateTime akhir = DateTime.Now.AddSeconds(detik);
-            while (!syarat() && DateTime.Now < akhir) { Application.DoEvents(); Thread.Sleep(20); }
-            return syarat();
+            DateTime akhir = DateTime.Now.AddSeconds(60);
+            while (j.Halaman < 3 && DateTime.Now < akhir) { Application.DoEvents(); Thread.Sleep(20); }
         }
 
         /// <summary>Once a modal dialog opens, keeps its title and its controls' text, and closes it.</summary>
