@@ -256,6 +256,10 @@ namespace SchoolOSPemasang
             f.Padding = new Padding(10);
             t.Select(0, 0);
             f.ShowDialog(this);
+            // A form shown with ShowDialog is only hidden when it closes, so it and its font are
+            // released here.
+            f.Dispose();
+            t.Font.Dispose();
         }
 
         public void Pindah(int h)
@@ -364,6 +368,7 @@ namespace SchoolOSPemasang
                 // A nonzero exit code is treated as failure and shown together with the code on
                 // page 4.
                 int kode = p.ExitCode;
+                p.Dispose();
                 if (kode == 0)
                 {
                     Set("Instalasi selesai", 1.0);
